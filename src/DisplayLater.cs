@@ -1,0 +1,31 @@
+using UnityEngine;
+public class DisplayLater : MonoBehaviour {
+    GameObject thing;
+    /// <summary>
+    /// Starts true and is only ever set true again, so the object stays active.
+    /// </summary>
+    bool criteria = true;
+    void Start()
+    {
+        thing = gameObject;
+    }
+    void Update()
+    {
+        Criteria1();
+        if (criteria)
+        {
+            thing.SetActive(true);
+        }
+        else
+        {
+            thing.SetActive(false);
+        }
+    }
+    void Criteria1()
+    {
+        if (Input.GetKey(KeyCode.LeftArrow))
+        {
+            criteria = true;
+        }
+    }
+}
