@@ -135,7 +135,7 @@ public class Player : MonoBehaviour {
 			// Walls on the active half and on Level_Always block a step when they are closer than
 			// 1 unit.
 			if (!Physics.Raycast(new Ray(transform.position, Vector3.left), out hit, 1, 1 << currentLayer | 1 << LayerMask.NameToLayer("Level_Always")) && !stopInput){
-				transform.position += new Vector3(-1, 0, 0) * (speed * Time.deltaTime);
+				transform.position += Vector3.left * (speed * Time.deltaTime);
 
 			}
         }
@@ -148,12 +148,12 @@ public class Player : MonoBehaviour {
 			lookDirection = Vector3.right;
 
 			if (!Physics.Raycast(new Ray(transform.position, Vector3.right), out hit, 1, 1 << currentLayer | 1 << LayerMask.NameToLayer("Level_Always")) && !stopInput){
-				transform.position += new Vector3(1, 0, 0) * (speed * Time.deltaTime);
+				transform.position += Vector3.right * (speed * Time.deltaTime);
 			}
         }
 
 		if (!stopInput && !isJumping){
-			if ((Input.GetKey(KeyCode.Space) || Input.GetKey(KeyCode.UpArrow)))
+			if (Input.GetKey(KeyCode.Space) || Input.GetKey(KeyCode.UpArrow))
 			{
 				// Jumping is allowed only while grounded, with zero vertical speed.
 				if (gravityAccel == 0){
