@@ -18,7 +18,7 @@ public class Player : MonoBehaviour {
 
 	bool isJumping = false;
 	float jumpAccel = 0;
-	float gravityAccel = 0;		// the gravity accel when falling (simulates gravity)
+	float verticalSpeed = 0;		// up is positive; gravity lowers it while in the air
 
 	bool gameOver = false;
 
@@ -107,7 +107,7 @@ public class Player : MonoBehaviour {
 	public void DoTrampoline(float jumpAmount_height, float jumpAmount_width, Vector3 direction){
 		stopInput = true;
 		override_vector = direction * jumpAmount_width;
-		gravityAccel = jumpAmount_height;
+		verticalSpeed = jumpAmount_height;
 	}
 	
 	void PlayJumpSound()
@@ -156,9 +156,9 @@ public class Player : MonoBehaviour {
 			if (Input.GetKey(KeyCode.Space) || Input.GetKey(KeyCode.UpArrow))
 			{
 				// Jumping is allowed only while grounded, with zero vertical speed.
-				if (gravityAccel == 0){
+				if (verticalSpeed == 0){
 					isJumping = true;
-					gravityAccel = jumpHeight;
+					verticalSpeed = jumpHeight;
 					PlayJumpSound();
 				}
 			}
@@ -189,17 +189,17 @@ public class Player : MonoBehaviour {
 		RaycastHit hit;
 		// While rising, ground is ignored; the probe length grows with speed, at least 0.3 units.
 		// Ground probe checks only the active half, not Level_Always.
-		if (gravityAccel > 0 || Physics.Raycast(new Ray(transform.position, -Vector3.up), out hit, Mathf.Max(0.3f,gravityAccel), 1 << currentLayer) == false)
+		if (verticalSpeed > 0 || Physics.Raycast(new Ray(transform.position, -Vector3.up), out hit, Mathf.Max(0.3f,verticalSpeed), 1 << currentLayer) == false)
 		{
-			gravityAccel -= Time.deltaTime * gravity;
-			if (gravityAccel < -10)
-				gravityAccel = -10;
-			transform.position += Vector3.up * gravityAccel * Time.deltaTime;
+			verticalSpeed -= Time.deltaTime * gravity;
+			if (verticalSpeed < -10)
+				verticalSpeed = -10;
+			transform.position += Vector3.up * verticalSpeed * Time.deltaTime;
 		}
 		else
 		{
 			// Landing clears the jump and the trampoline lock.
-			gravityAccel = 0;
+			verticalSpeed = 0;
 			isJumping = false;
 			stopInput = false;
 		}
