@@ -207,24 +207,19 @@ public class Player : MonoBehaviour {
 
 	void HideLayer(string layer)
     {
-        GameObject[] collection = GameObject.FindGameObjectsWithTag(layer);
-        foreach (GameObject t in collection)
+        foreach (GameObject tagged in GameObject.FindGameObjectsWithTag(layer))
         {
-            Renderer[] r = t.GetComponentsInChildren<Renderer>();
-            foreach (Renderer cube in r)
-                cube.enabled = false;
+            foreach (Renderer rend in tagged.GetComponentsInChildren<Renderer>())
+                rend.enabled = false;
         }
     }
 
     void ShowLayer(string layer)
     {
-        GameObject[] collection = GameObject.FindGameObjectsWithTag(layer);
-
-        foreach (GameObject t in collection)
+        foreach (GameObject tagged in GameObject.FindGameObjectsWithTag(layer))
         {
-            Renderer[] r = t.GetComponentsInChildren<Renderer>();
-            foreach (Renderer cube in r)
-                cube.enabled = true;
+            foreach (Renderer rend in tagged.GetComponentsInChildren<Renderer>())
+                rend.enabled = true;
         }
     }
 
