@@ -11,7 +11,7 @@ public class DisplayLater : MonoBehaviour {
     }
     void Update()
     {
-        Criteria1();
+        UpdateCriteria();
         if (criteria)
         {
             thing.SetActive(true);
@@ -21,7 +21,7 @@ public class DisplayLater : MonoBehaviour {
             thing.SetActive(false);
         }
     }
-    void Criteria1()
+    void UpdateCriteria()
     {
         if (Input.GetKey(KeyCode.LeftArrow))
         {
