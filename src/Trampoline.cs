@@ -41,7 +41,8 @@ public class Trampoline : MonoBehaviour {
 					pl.DoTrampoline(heightAmount, widthAmount, transform.up);
 				} else {
 					// left-right facing trampoline
-					pl.DoTrampoline(heightAmount, widthAmount, -transform.right);				}
+					pl.DoTrampoline(heightAmount, widthAmount, -transform.right);
+				}
 
 				audio.Play();
 				
